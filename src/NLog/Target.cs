@@ -45,6 +45,17 @@ namespace NLog
 	}
 
 	/// <summary>
+	/// What a logger writes its events to.
+	/// </summary>
+	public abstract class Target
+	{
+		/// <summary>
+		/// Writes one logging event.
+		/// </summary>
+		public abstract void Write(LogEventInfo logEvent);
+	}
+
+	/// <summary>
 	/// A typed wrapper over CollectionBase. Every insert goes through List, so the base class's
 	/// OnInsert and OnValidate hooks run for each item.
 	/// </summary>

@@ -368,7 +368,7 @@ namespace Rentano.Utils.Helpers {
     /// </summary>
     private void OnPanelPaint(object sender, PaintEventArgs e) {
       if (_icon != null) {
-        Graphics g = iconPanel.CreateGraphics();
+        System.Drawing.Graphics g = iconPanel.CreateGraphics();
         g.DrawIcon(_icon, 0, 0);
         g.Dispose();
       }
