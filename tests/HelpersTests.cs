@@ -67,3 +67,45 @@ namespace Tests
         }
     }
 }
+
+namespace Tests
+{
+    using System.Threading;
+
+    public class SystemHelperTests
+    {
+        [Fact]
+        public void OpenUrlHandsUrlToBrowserStandIn()
+        {
+            string log = Path.GetTempFileName();
+            Environment.SetEnvironmentVariable("RUNDLL32_LOG", log);
+            Environment.SetEnvironmentVariable("PATH", Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory,
+                "../../../../stubs")) + ":" + Environment.GetEnvironmentVariable("PATH"));
+            SystemHelper.OpenUrlInDefaultBrowser("http://www.publisher.example/").WaitForExit();
+            Assert.Equal("http://www.publisher.example/\n", File.ReadAllText(log));
+            File.Delete(log);
+        }
+
+        [Fact]
+        public void RunElevatedStartsProgramAndReportsEnd()
+        {
+            string file = Path.GetTempFileName();
+            var ended = new ManualResetEvent(false);
+            SystemHelper.RunElevated("/bin/sh", (s, e) => ended.Set(), "-c", "'echo $0 > " + file + "'", "ran");
+            Assert.True(ended.WaitOne(10000));
+            Assert.Equal("ran\n", File.ReadAllText(file));
+            File.Delete(file);
+            Assert.Throws<ArgumentNullException>(() => SystemHelper.RunElevated("", null));
+        }
+
+        [Fact]
+        public void TemplateDirAndSystemInfo()
+        {
+            Assert.Equal(Directory.GetCurrentDirectory(), SystemHelper.ExpandTemplateDir(null));
+            Assert.Equal(Path.Combine(Directory.GetCurrentDirectory(), "directory"), SystemHelper.ExpandTemplateDir("directory"));
+            Assert.Equal("", SystemHelper.GetWebAppPath());
+            Assert.False(new SystemInfoHelper().IsReallyVista());
+            Assert.Equal(Environment.UserName == "root", new SystemInfoHelper().IsCurrentUserAdministrator());
+        }
+    }
+}
