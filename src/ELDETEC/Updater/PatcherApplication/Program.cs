@@ -102,6 +102,9 @@ namespace ELDETEC.Updater.PatcherApplication
                             new SystemInfoHelper(), productInformation, currentVersion, silentMode, context);
                         if (silentMode)
                         {
+                            // Under Mono the context's loop ends only when its main form's handle is
+                            // destroyed, so the hidden form gets its handle before the loop starts.
+                            var handle = _mainForm.Handle;
                             Application.Run(context);
                         }
                         else
@@ -120,6 +123,9 @@ namespace ELDETEC.Updater.PatcherApplication
                         {
                         }
 
+                        // Mono's NotifyIcon does not join the form's container, so it is disposed here,
+                        // on this thread, before its finalizer would at exit.
+                        _mainForm.NotifyIcon.Dispose();
                         mutex.ReleaseMutex();
                     }
                 }
