@@ -44,7 +44,7 @@ namespace Tests
             return form;
         }
 
-        private static void Until(Func<bool> condition)
+        internal static void Until(Func<bool> condition)
         {
             var watch = Stopwatch.StartNew();
             while (!condition() && watch.ElapsedMilliseconds < 20000)
@@ -60,7 +60,7 @@ namespace Tests
             return string.Join(" ", form.Buttons.Select(b => b.Text));
         }
 
-        private static IEnumerable<Control> All(Control control)
+        internal static IEnumerable<Control> All(Control control)
         {
             return control.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(All(c)));
         }
