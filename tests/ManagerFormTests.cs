@@ -105,6 +105,7 @@ namespace Tests
             Assert.True(_form.Visible);
             Assert.Equal(new Uri("http://10.0.0.9:1/"), ProxySettings.GetProxyUri());
             _form.Close();
+            ProxySettings.ClearConfiguration();
         }
 
         [Fact]
