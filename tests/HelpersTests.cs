@@ -25,6 +25,16 @@ namespace Tests
         }
 
         [Fact]
+        public void ConvMatrixSetAllKeepsFactorAndOffset()
+        {
+            var m = new Rentano.Utils.Graphics.ConvMatrix();
+            Assert.Equal(new[] { 0, 1, 1 }, new[] { m.TopLeft, m.Pixel, m.Factor });
+            m.SetAll(2);
+            Assert.Equal(new[] { 2, 2, 2, 2, 2, 2, 2, 2, 2, 1, 0 }, new[] { m.TopLeft, m.TopMid, m.TopRight, m.MidLeft,
+                m.Pixel, m.MidRight, m.BottomLeft, m.BottomMid, m.BottomRight, m.Factor, m.Offset });
+        }
+
+        [Fact]
         public void ResourceHelperReadsPlainAndLzmaResources()
         {
             Assembly asm = typeof(HelpersTests).Assembly;
@@ -105,6 +115,9 @@ namespace Tests
             Assert.Equal(Path.Combine(Directory.GetCurrentDirectory(), "directory"), SystemHelper.ExpandTemplateDir("directory"));
             Assert.Equal("", SystemHelper.GetWebAppPath());
             Assert.False(new SystemInfoHelper().IsReallyVista());
+            var button = new System.Windows.Forms.Button();
+            SystemHelper.AddShieldToButton(button);
+            Assert.Equal(System.Windows.Forms.FlatStyle.Standard, button.FlatStyle);
             Assert.Equal(Environment.UserName == "root", new SystemInfoHelper().IsCurrentUserAdministrator());
         }
     }
