@@ -55,7 +55,6 @@ namespace NLog
 		public virtual Layout this[int index]
 		{
 			get { return (Layout)List[index]; }
-			set { List[index] = value; }
 		}
 	}
 }

@@ -7,28 +7,21 @@ namespace NLog
 	/// </summary>
 	public sealed class LogLevel
 	{
-		public static readonly LogLevel Trace = new LogLevel("Trace", 0);
-		public static readonly LogLevel Debug = new LogLevel("Debug", 1);
-		public static readonly LogLevel Info = new LogLevel("Info", 2);
-		public static readonly LogLevel Error = new LogLevel("Error", 4);
+		public static readonly LogLevel Trace = new LogLevel("Trace");
+		public static readonly LogLevel Debug = new LogLevel("Debug");
+		public static readonly LogLevel Info = new LogLevel("Info");
+		public static readonly LogLevel Error = new LogLevel("Error");
 
 		private string _name;
-		private int _ordinal;
 
-		private LogLevel(string name, int ordinal)
+		private LogLevel(string name)
 		{
 			_name = name;
-			_ordinal = ordinal;
 		}
 
 		public string Name
 		{
 			get { return _name; }
-		}
-
-		public int Ordinal
-		{
-			get { return _ordinal; }
 		}
 
 		public override string ToString()
@@ -65,16 +58,6 @@ namespace NLog
 		public string LoggerName
 		{
 			get { return _loggerName; }
-		}
-
-		public string Message
-		{
-			get { return _message; }
-		}
-
-		public object[] Parameters
-		{
-			get { return _parameters; }
 		}
 
 		public Exception Exception

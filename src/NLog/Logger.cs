@@ -16,11 +16,6 @@ namespace NLog
 			_name = name;
 		}
 
-		public string Name
-		{
-			get { return _name; }
-		}
-
 		public void Trace(string message, params object[] args)
 		{
 			Write(LogLevel.Trace, message, args, null);
