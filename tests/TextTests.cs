@@ -86,9 +86,9 @@ namespace Tests
             Assert.Equal(Convert.ToBase64String(data), Encoding.ASCII.GetString(ms.ToArray()));
 
             ms = new MemoryStream();
-            using (var stream = new Base64Stream(ms, 8))
+            using (var stream = new Base64Stream(ms, 10))
                 stream.Write(data, 0, data.Length);
-            Assert.Equal("YW55IGNh\r\ncm5hbCBw\r\nbGVhc3Vy\r\nZS4=", Encoding.ASCII.GetString(ms.ToArray()));
+            Assert.Equal("YW55IGNhcm\r\n5hbCBwbGVh\r\nc3VyZS4=", Encoding.ASCII.GetString(ms.ToArray()));
 
             var reader = new Base64Stream(new MemoryStream(ms.ToArray()), true);
             var buffer = new byte[64];

@@ -447,7 +447,7 @@ namespace NORRADOR
                     Array.Copy(bytes, 0, b, 0, eol);
                     Array.Copy(crlf, 0, b, eol, crlf.Length);
                     Array.Copy(bytes, eol, b, eol + crlf.Length, bytes.Length - eol);
-                    curCharCount = 0;
+                    curCharCount = bytes.Length - eol;
                     bytes = b;
                 }
                 else
