@@ -33,7 +33,7 @@ namespace Tests
         public void XmlStringNormalizesXml()
         {
             var xml = new XmlString();
-            Assert.Equal("<a/>", xml.RemoveDtd("<!DOCTYPE a SYSTEM \"a.dtd\"><a/>"));
+            Assert.Equal("<a/>", xml.RemoveDtd("<!DOCTYPE a SYSTEM \"a.dtd\" [<!ELEMENT a ANY>]><a/>"));
             Assert.Equal("<?xml version=\"1.0\" encoding=\"utf-8\"?><a b=\"1\"> x y <c /></a>",
                 xml.NormalizeXml("<!DOCTYPE a><a b='1'>\n  x   y <c/>\n</a>"));
         }
@@ -87,7 +87,11 @@ namespace Tests
 
             ms = new MemoryStream();
             using (var stream = new Base64Stream(ms, 10))
-                stream.Write(data, 0, data.Length);
+            {
+                stream.Write(data, 0, 4);
+                stream.Flush();
+                stream.Write(data, 4, 16);
+            }
             Assert.Equal("YW55IGNhcm\r\n5hbCBwbGVh\r\nc3VyZS4=", Encoding.ASCII.GetString(ms.ToArray()));
 
             var reader = new Base64Stream(new MemoryStream(ms.ToArray()), true);
@@ -97,6 +101,12 @@ namespace Tests
             Assert.Throws<InvalidOperationException>(() => reader.Write(buffer, 0, 1));
             Assert.Throws<ArgumentException>(() =>
                 new Base64Stream(new MemoryStream(Encoding.ASCII.GetBytes("ab$d")), true).Read(buffer, 0, 3));
+            // left to the finalizer, which must not touch the wrapped stream: it may be finalized too
+            var inner = new MemoryStream();
+            new Action(() => new Base64Stream(inner, false).WriteByte(1))();
+            GC.Collect();
+            GC.WaitForPendingFinalizers();
+            Assert.True(inner.CanWrite);
         }
     }
 }

@@ -161,15 +161,20 @@ namespace Tests
                 Assert.Equal(0, Run(product, "1.0.0.0", "no-guid", "firstrun"));
                 Assert.Equal(0, Run(product, "1.0.0.0", Guid, "firstrun"));
                 Assert.Equal(0, Run(product, "2.0.0.0", Guid, "true"));
-                ProxySettings.SetProxySettings(new Uri(Url), null, null);
-                Assert.Equal(0, Run("NoSuchProduct", "1.0.0.0", Guid, "firstrun"));
+                var proxy = new TcpListener(IPAddress.Loopback, 0);
+                proxy.Start();
+                string connect = null;
+                new Thread(() => { using (Socket socket = proxy.AcceptSocket()) connect = new StreamReader(new NetworkStream(socket)).ReadLine(); }).Start();
+                ProxySettings.SetProxySettings(new Uri("http://127.0.0.1:" + ((IPEndPoint)proxy.LocalEndpoint).Port), null, null);
+                Run("NoSuchProduct", "1.0.0.0", Guid, "firstrun");
+                Assert.Equal("CONNECT updates.example:443 HTTP/1.1", connect);
             }
             finally
             {
                 ProxySettings.ClearConfiguration();
                 Console.SetOut(console);
             }
-            Assert.Equal("FirstRun: Example 1.0.0.0\nFirstRun: NoSuchProduct 1.0.0.0\n", log.ToString());
+            Assert.Equal("FirstRun: Example 1.0.0.0\n", log.ToString());
         }
 
         [Fact]

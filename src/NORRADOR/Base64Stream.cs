@@ -119,18 +119,21 @@ namespace NORRADOR
         }
 
         /// <summary>
-        ///   Implicitly called by GC when class is destroyed
+        ///   Implicitly called by GC when class is destroyed; the wrapped stream is managed
+        /// and may already be finalized, so it is neither flushed nor closed here
         /// </summary>
         ~Base64Stream()
         {
-            Close();
         }
 
         void IDisposable.Dispose()
         {
             if (!bDisposed)
             {
-                Flush();
+                if (ReadWrite.Write == status)
+                {
+                    FlushEncodedBytes();
+                }
                 wrappedStream.Close();
                 wrappedStream = null;
                 bDisposed = true;
@@ -147,7 +150,7 @@ namespace NORRADOR
             {
                 if (ReadWrite.Unknown == status)
                 {
-                    return wrappedStream.CanRead;
+                    return wrappedStream != null && wrappedStream.CanRead;
                 }
                 return (ReadWrite.Read == status);
             }
@@ -159,7 +162,7 @@ namespace NORRADOR
             {
                 if (ReadWrite.Unknown == status)
                 {
-                    return wrappedStream.CanWrite;
+                    return wrappedStream != null && wrappedStream.CanWrite;
                 }
                 return (ReadWrite.Write == status);
             }
@@ -177,24 +180,9 @@ namespace NORRADOR
                 switch (status)
                 {
                     case ReadWrite.Read:
-                        if (bytesReadWritten == 0)
-                        {
-                            return (wrappedStream.Length*3/4);
-                        }
-                        else
-                        {
-                            return bytesReadWritten;
-                        }
-
                     case ReadWrite.Write:
-                        if (bytesReadWritten == 0)
-                        {
-                            return (wrappedStream.Length*4/3);
-                        }
-                        else
-                        {
-                            return bytesReadWritten;
-                        }
+                        // three decoded bytes stand for four encoded characters
+                        return (wrappedStream.Length*3/4);
 
                     default:
                         throw new NotSupportedException("Cannot seek in this stream");
@@ -223,16 +211,13 @@ namespace NORRADOR
             switch (status)
             {
                 case ReadWrite.Read:
-                    if (wrappedStream.CanSeek)
-                    {
-                        wrappedStream.Position =
-                            wrappedStream.Position - (decodedBuffer.Length - positionInDecodedBuffer);
-                    }
+                    // The decoded bytes still buffered are returned by the next Read; the source
+                    // isn't rewound, as part of a 4-character packet can't be handed back.
                     break;
 
                 case ReadWrite.Write:
-                    FlushEncodedBytes();
-                    numItemsInDecodedBuffer = REFRESH_BUFFER;
+                    // The bytes of an incomplete packet wait for Close, which pads them; padding
+                    // them here would end the encoded data in the middle of the stream.
                     break;
             }
         }

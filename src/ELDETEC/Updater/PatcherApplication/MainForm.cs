@@ -370,17 +370,19 @@ namespace ELDETEC.Updater.PatcherApplication
 
         private static void SaveFileAs(string filename)
         {
-            var saveFileDialog = new SaveFileDialog();
-            saveFileDialog.Filter = "Pliki .exe|*.exe";
-            saveFileDialog.FilterIndex = 1;
-            saveFileDialog.FileName = Path.GetFileName(filename);
-            saveFileDialog.OverwritePrompt = true;
-            saveFileDialog.Title = "Zapis aktualizacji";
-            saveFileDialog.RestoreDirectory = true;
-
-            if (saveFileDialog.ShowDialog() == DialogResult.OK)
+            using (var saveFileDialog = new SaveFileDialog())
             {
-                File.Copy(filename, saveFileDialog.FileName, true);
+                saveFileDialog.Filter = "Pliki .exe|*.exe";
+                saveFileDialog.FilterIndex = 1;
+                saveFileDialog.FileName = Path.GetFileName(filename);
+                saveFileDialog.OverwritePrompt = true;
+                saveFileDialog.Title = "Zapis aktualizacji";
+                saveFileDialog.RestoreDirectory = true;
+
+                if (saveFileDialog.ShowDialog() == DialogResult.OK)
+                {
+                    File.Copy(filename, saveFileDialog.FileName, true);
+                }
             }
         }
 
@@ -412,7 +414,7 @@ namespace ELDETEC.Updater.PatcherApplication
                                          new string[] { "/silent" });
                 _setupInProgress = true;
             }
-            catch (Win32Exception ex)
+            catch (Exception ex) when (ex is Win32Exception || ex is IOException || ex is UnauthorizedAccessException)
             {
                 notifyIcon.Visible = false;
                 InfoText = "Błąd uruchomienia instalatora aktualizacji.\r\nCzy chcesz zapisać pobraną aktualizację?";

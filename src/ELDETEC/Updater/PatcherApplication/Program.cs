@@ -14,7 +14,7 @@ namespace ELDETEC.Updater.PatcherApplication
     {
         private static readonly string mutexGuidString = @"Global\{0536272B-E33F-4bba-BFBE-B520EF7B609E}";
         private static readonly int _minimalCmdLineArgsCount = 4;
-        private const string _serviceProxyUrl = @"http://updates.example";
+        private const string _serviceProxyUrl = @"https://updates.example";
 
         private static MainForm _mainForm = null;
 

@@ -51,7 +51,9 @@ namespace Rentano.Utils.Encryption
         private static string CalculateHash(HashAlgorithm hashAlgorithm, string plain, IEncoder encoder)
         {
             byte[] inputBytes = Encoding.UTF8.GetBytes(plain);
-            byte[] hash = hashAlgorithm.ComputeHash(inputBytes);
+            byte[] hash;
+            using (hashAlgorithm)
+                hash = hashAlgorithm.ComputeHash(inputBytes);
             return encoder.ToString(hash);
         }
 

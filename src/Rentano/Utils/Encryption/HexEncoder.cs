@@ -10,6 +10,8 @@ namespace Rentano.Utils.Encryption
         public byte[] FromString(string source)
         {
             source = Regex.Replace(source.ToUpper(), @"[^0-9A-F]", String.Empty);
+            if (source.Length % 2 != 0)
+                throw new FormatException("odd number of hex digits");
 
             byte[] result = new byte[source.Length / 2];
 

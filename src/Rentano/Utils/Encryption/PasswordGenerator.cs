@@ -7,6 +7,9 @@ namespace Rentano.Utils.Encryption
     {
         public static string Generate(int passwordLength)
         {
+            // a shorter password can't hold all four classes of characters that are required
+            if (passwordLength < 4)
+                throw new ArgumentOutOfRangeException("passwordLength");
             var pwdChecker = new PasswordChecker();
 
             string password;

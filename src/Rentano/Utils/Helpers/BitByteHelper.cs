@@ -17,7 +17,8 @@ namespace Rentano.Utils.Helpers
             byte[] randomBytes = new byte[4];
             // GetNonZeroBytes makes every byte 1 to 255, so no byte of the result is ever zero
             // before the mask.
-            RandomNumberGenerator.Create().GetNonZeroBytes(randomBytes);
+            using (RandomNumberGenerator generator = RandomNumberGenerator.Create())
+                generator.GetNonZeroBytes(randomBytes);
             int result = 0;
             for (int i = 0; i < 4; i++)
             {

@@ -53,7 +53,7 @@ namespace Rentano.Utils.ProxyManager
             string profilePath = Rentano.Utils.Helpers.IniFile.IniReadValue(profileIniPath, profileSection, "Path");
             if (!Path.IsPathRooted(profilePath))
                 profilePath = Path.Combine(Path.GetDirectoryName(profileIniPath), profilePath);
-            profilePath.Replace('/', '\\');
+            profilePath = profilePath.Replace('/', Path.DirectorySeparatorChar);
             profilePath = Path.Combine(profilePath, "prefs.js");
 
             string perfsContent = File.ReadAllText(profilePath);

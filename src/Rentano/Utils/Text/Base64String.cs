@@ -19,8 +19,8 @@ namespace Rentano.Utils.Text
                 using (Base64Stream base64Stream = new Base64Stream(ms, false))
                 {
                     formatter.Serialize(base64Stream, obj);
-                    data = Encoding.ASCII.GetString(ms.ToArray());
                 }
+                data = Encoding.ASCII.GetString(ms.ToArray());
             }
             return data;
         }

@@ -24,7 +24,14 @@ namespace Rentano.Utils.Text
             int DtdStartIndex = xml.IndexOf(@"<!DOCTYPE");
 
             if (DtdStartIndex != -1)
-                xml = xml.Remove(DtdStartIndex, (xml.IndexOf('>', DtdStartIndex) - DtdStartIndex) + 1);
+            {
+                int DtdEndIndex = xml.IndexOf('>', DtdStartIndex);
+                int SubsetStartIndex = xml.IndexOf('[', DtdStartIndex);
+                // the declarations of an internal subset [...] hold '>' of their own
+                if (SubsetStartIndex != -1 && SubsetStartIndex < DtdEndIndex)
+                    DtdEndIndex = xml.IndexOf('>', xml.IndexOf(']', SubsetStartIndex));
+                xml = xml.Remove(DtdStartIndex, (DtdEndIndex - DtdStartIndex) + 1);
+            }
 
             return xml;
         }

@@ -45,13 +45,13 @@ namespace Rentano.Utils.Configuration.Tests
 			ExpectedException = typeof(ArgumentNullException)
 			)]
 		[Row(
-			null		
+			"BaseConfigurationTestCase.config"
 			)]
 		[Row(
-			null, 
+			"", 
 			ExpectedException = typeof(ArgumentNullException)
 			)]
-		public void ExeFileConstuctorTest(string file, object fake)
+		public void ExeFileConstuctorTest(string file)
 		{
 			// A relative file name is resolved against the test assembly's folder. Null or empty
 			// names are passed through unchanged.

@@ -11,8 +11,8 @@ namespace Rentano.Utils.Encryption.Tests
         readonly PasswordChecker passwordChecker = new PasswordChecker();
 
         [Test]
-        [Row("ad01bbb286dd285d06ce484d09", 26, 24, 0, 2, 0)]
-        [Row("zzLZ3t81#", 9, 5, 2, 1, 1)]
+        [Row("ad01bbb286dd285d06ce484d09", 26, 11, 0, 15, 0)]
+        [Row("zzLZ3t81#", 9, 3, 2, 3, 1)]
         [Row("", 0, 0, 0, 0, 0)]
         [Row("1234567890", 10, 0, 0, 10, 0)]
         public void CheckCharsTest(string testPassword, int expectedLength,

@@ -33,28 +33,28 @@ namespace Rentano.Utils.Helpers.Tests
         [ExpectedArgumentException]
         public void GetSubArrayErrorTest2a()
         {
-            BitByteHelper.GetSubArray(null, -1, 1);
+            BitByteHelper.GetSubArray(new byte[] { 1, 2, 3 }, -1, 1);
         }
 
         [Test]
         [ExpectedArgumentException]
         public void GetSubArrayErrorTest2b()
         {
-            BitByteHelper.GetSubArray(null, 4, 1);
+            BitByteHelper.GetSubArray(new byte[] { 1, 2, 3 }, 4, 1);
         }
 
         [Test]
         [ExpectedArgumentException]
         public void GetSubArrayErrorTest3a()
         {
-            BitByteHelper.GetSubArray(null, 0, -1);
+            BitByteHelper.GetSubArray(new byte[] { 1, 2, 3 }, 0, -1);
         }
 
         [Test]
         [ExpectedArgumentException]
         public void GetSubArrayErrorTest3b()
         {
-            BitByteHelper.GetSubArray(null, 0, 4);
+            BitByteHelper.GetSubArray(new byte[] { 1, 2, 3 }, 0, 4);
         }
 
 
