@@ -51,7 +51,6 @@ namespace NORRADOR
         private bool bDisposed;
 
         private int lineLength;
-        private int bytesReadWritten;
         private int curCharCount;
         private byte[] crlf = new byte[] {0x0D, 0x0A};
         private byte[] encodedBuffer = new byte[CHAR_PACKET_SIZE];
@@ -204,22 +203,11 @@ namespace NORRADOR
                 throw new ObjectDisposedException("stream has been disposed");
             }
 
-            if (numItemsInDecodedBuffer == REFRESH_BUFFER)
-            {
-                return;
-            }
-            switch (status)
-            {
-                case ReadWrite.Read:
-                    // The decoded bytes still buffered are returned by the next Read; the source
-                    // isn't rewound, as part of a 4-character packet can't be handed back.
-                    break;
-
-                case ReadWrite.Write:
-                    // The bytes of an incomplete packet wait for Close, which pads them; padding
-                    // them here would end the encoded data in the middle of the stream.
-                    break;
-            }
+            // Nothing is held back that could be written now. In write mode the bytes of an
+            // incomplete packet wait for Close, which pads them; padding them here would end the
+            // encoded data in the middle of the stream. In read mode the decoded bytes still
+            // buffered are returned by the next Read; the source isn't rewound, as part of a
+            // 4-character packet can't be handed back.
         }
 
         public override void Write(byte[] buffer, int offset, int count)
@@ -294,7 +282,6 @@ namespace NORRADOR
                 {
                     buffer[offset + bytes] = ((byte) val);
                     bytes++;
-                    bytesReadWritten++;
                 }
             }
 
