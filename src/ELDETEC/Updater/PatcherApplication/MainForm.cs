@@ -68,7 +68,7 @@ namespace ELDETEC.Updater.PatcherApplication
 
             notifyIcon.Text = string.Format(notifyIcon.Text, _productName);
 
-            // sprawdzanie dostêpnoœci aktualizacji
+            // sprawdzanie dostępności aktualizacji
             InfoText = string.Format("Sprawdzanie aktualizacji {0} ...", _productName);
             MessageBoxCaption = string.Format(UPDATING_format, _productName);
             InfoIcon = _updateIcon;
@@ -200,7 +200,7 @@ namespace ELDETEC.Updater.PatcherApplication
             {
                 EnsureApplicationContext();
 
-                Hide(); // trzeba to zrobiæ aby zamkn¹æ ewentualne okienka z progress barem
+                Hide(); // trzeba to zrobić aby zamknąć ewentualne okienka z progress barem
                 notifyIcon.Visible = true;
                 notifyIcon.BalloonTipIcon = ToolTipIcon.Error;
                 notifyIcon.BalloonTipTitle = "Błąd pobrania aktualizacji.";
@@ -330,11 +330,11 @@ namespace ELDETEC.Updater.PatcherApplication
 
                 if (_isSilent)
                 {
-                    OnCancelUpdate(this, null); // w tym trybie nie wyœwietlamy balonika tak jutra...
+                    OnCancelUpdate(this, null); // w tym trybie nie wyświetlamy balonika tak jutra...
                 }
                 else
                 {
-                    Hide(); // trzeba to zrobiæ aby zamkn¹æ ewentualne okienka z progress barem
+                    Hide(); // trzeba to zrobić aby zamknąć ewentualne okienka z progress barem
                     notifyIcon.Visible = true;
                     notifyIcon.BalloonTipIcon = ToolTipIcon.Info;
                     notifyIcon.BalloonTipTitle = "Brak aktualizacji.";

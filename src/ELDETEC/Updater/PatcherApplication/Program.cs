@@ -25,7 +25,7 @@ namespace ELDETEC.Updater.PatcherApplication
 
             if (cmdArgs.Length < _minimalCmdLineArgsCount)
             {
-                //jeœli nie przekazano minimum 4 argumentów, to nie chce mi siê ich wszystkich parsowaæ
+                //jeśli nie przekazano minimum 4 argumentów, to nie chce mi się ich wszystkich parsować
                 return;
             }
 

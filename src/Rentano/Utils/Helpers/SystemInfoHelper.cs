@@ -71,7 +71,7 @@ namespace Rentano.Utils.Helpers
         /// Metoda ustala czy system to Windows Vista.
         /// </summary>
         /// <remarks>
-        /// Jeżeli kod w Microsoft.Win32.HelpersNativeMethods.LoadLibrary lub Microsoft.Win32.HelpersNativeMethods.GetProcAddress zwróci 0 to znaczy, że wskaźnik pliku faktycznie nie może być znaleziony.
+        /// Jeżeli kod w HelpersNativeMethods.LoadLibrary lub HelpersNativeMethods.GetProcAddress zwróci 0 to znaczy, że wskaźnik pliku faktycznie nie może być znaleziony.
         /// </remarks>
         /// <returns>Wartość boolean</returns>
         public virtual bool IsReallyVista()
