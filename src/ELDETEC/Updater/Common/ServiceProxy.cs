@@ -274,7 +274,7 @@ namespace ELDETEC.Updater.Common {
 	{
 		#region Fields
 
-		private string _product;
+		private string _productName;
 		private string _productTradeName;
 		private string _currentVersion;
 		private string _currentVersionName;
@@ -290,8 +290,8 @@ namespace ELDETEC.Updater.Common {
 		
 		public string ProductName
 		{
-			get { return _product; }
-			set { _product = value; }
+			get { return _productName; }
+			set { _productName = value; }
 		}
 		
 		public string ProductTradeName

@@ -263,24 +263,24 @@ namespace Rentano.Utils.Encryption
                 return 0;
 
             // ustalam wielkość alfabetu
-            int base2 = 0;
+            int alphabetSize = 0;
 
             // jeżeli w haśle wystąpiła co najmniej jedna mała litera to mianownik zwiększamy o liczbę małych liter w alfabetcie :)
-            if (lowerCaseCount > 0) base2 += 26;
+            if (lowerCaseCount > 0) alphabetSize += 26;
 
             // jeżeli w haśle wystąpiła co najmniej jedna duża litera to mianownik zwiększamy o liczbę dużych liter w alfabetcie :)
-            if (upperCaseCount > 0) base2 += 26;
+            if (upperCaseCount > 0) alphabetSize += 26;
 
             // jeżeli w haśle wystąpił co najmniej jeden znak specialny to
             // mianownik powiększamy o liczbę teoretycznie dozwolonych znaków specjalnych
             //              (33 to ' !"#$%&'()*+,-./:;<=>?@[]^_`{|}~')
-            if (specialCount > 0) base2 += 33;
+            if (specialCount > 0) alphabetSize += 33;
             
             // jeżeli w haśle wystąpiła co najmniej jeda cyfra to mianownik zwiększamy o ilość możliwych cyfr
-            if (digitCount > 0) base2 += 10;
+            if (digitCount > 0) alphabetSize += 10;
                         
             // zwracamy czym silniejsze hasło tym wyższa wartość
-            return password.Length * Math.Log(base2, 2);
+            return password.Length * Math.Log(alphabetSize, 2);
         }
     }
 }

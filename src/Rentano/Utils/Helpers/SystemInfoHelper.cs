@@ -49,11 +49,11 @@ namespace Rentano.Utils.Helpers
 						new SecurityIdentifier(subKeyName);                        
 						using (var subKey = Registry.Users.OpenSubKey(subKeyName))
 						{
-							using (var retrospectiveEnvironment = subKey.OpenSubKey("Volatile Environment"))
+							using (var volatileEnvironment = subKey.OpenSubKey("Volatile Environment"))
 							{
 								// Volatile Environment is filled only while a user is logged on,
 								// so a non-empty key counts one active session.
-								if (retrospectiveEnvironment.ValueCount > 0)
+								if (volatileEnvironment.ValueCount > 0)
 									result++;
 							}
 						}

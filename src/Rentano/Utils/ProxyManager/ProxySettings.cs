@@ -56,30 +56,30 @@ namespace Rentano.Utils.ProxyManager
             profilePath = profilePath.Replace('/', Path.DirectorySeparatorChar);
             profilePath = Path.Combine(profilePath, "prefs.js");
 
-            string perfsContent = File.ReadAllText(profilePath);
+            string prefsContent = File.ReadAllText(profilePath);
             string lineTemplate = "user_pref\\(\\s*\"{0}\"\\s*,\\s*{1}\\s*\\)\\s*;";
             string proxyAddr = string.Empty;
             int proxyPort = 0;
 
-            System.Text.RegularExpressions.Regex reProxyType = new System.Text.RegularExpressions.Regex(
+            System.Text.RegularExpressions.Regex rePref = new System.Text.RegularExpressions.Regex(
                 string.Format(lineTemplate, "network.proxy.type", @"(?<proxyType>\d)"),
                 System.Text.RegularExpressions.RegexOptions.IgnoreCase);
-            System.Text.RegularExpressions.Match matchProxyType = reProxyType.Match(perfsContent);
-            if (matchProxyType.Success && matchProxyType.Groups["proxyType"].Value == "1")
+            System.Text.RegularExpressions.Match matchPref = rePref.Match(prefsContent);
+            if (matchPref.Success && matchPref.Groups["proxyType"].Value == "1")
             {
-                reProxyType = new System.Text.RegularExpressions.Regex(
+                rePref = new System.Text.RegularExpressions.Regex(
                     string.Format(lineTemplate, "network.proxy.http", "\"(?<proxyAddr>.*?)\""),
                     System.Text.RegularExpressions.RegexOptions.IgnoreCase);
-                matchProxyType = reProxyType.Match(perfsContent);
-                if (matchProxyType.Success)
+                matchPref = rePref.Match(prefsContent);
+                if (matchPref.Success)
                 {
-                    proxyAddr = matchProxyType.Groups["proxyAddr"].Value;
-                    reProxyType = new System.Text.RegularExpressions.Regex(
+                    proxyAddr = matchPref.Groups["proxyAddr"].Value;
+                    rePref = new System.Text.RegularExpressions.Regex(
                         string.Format(lineTemplate, "network.proxy.http_port", @"(?<proxyPort>\d*?)"),
                         System.Text.RegularExpressions.RegexOptions.IgnoreCase);
-                    matchProxyType = reProxyType.Match(perfsContent);
-                    if (matchProxyType.Success)
-                        proxyPort = int.Parse(matchProxyType.Groups["proxyPort"].Value);
+                    matchPref = rePref.Match(prefsContent);
+                    if (matchPref.Success)
+                        proxyPort = int.Parse(matchPref.Groups["proxyPort"].Value);
                 }
             }
             else
