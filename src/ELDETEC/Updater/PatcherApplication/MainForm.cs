@@ -177,7 +177,7 @@ namespace ELDETEC.Updater.PatcherApplication
                         _productPatcher.DownloadUpdate();
                     })));
                 AddButton(ButtonMaker("Nie", DialogResult.None, ((s, ev) => OnCancelUpdate(this, null))));
-                AcceptButton = (IButtonControl) Buttons[0];
+                AcceptButton = Buttons[0];
                 RefreshButtons();
 
                 ShowForm();
@@ -262,7 +262,7 @@ namespace ELDETEC.Updater.PatcherApplication
                         OnCancelUpdate(this, null);
                     })));
                 }
-                AcceptButton = (IButtonControl)Buttons[0];
+                AcceptButton = Buttons[0];
                 RefreshButtons();
                 if (!runAsAdmin)
                 {
@@ -431,7 +431,7 @@ namespace ELDETEC.Updater.PatcherApplication
                                                                         OnCancelUpdate(this, null);
                                                                     }));
                 AddButton(ButtonMaker("Nie", DialogResult.None, (sender, args) => OnCancelUpdate(this, null)));
-                AcceptButton = (IButtonControl)Buttons[0];
+                AcceptButton = Buttons[0];
                 RefreshButtons();
                 ShowForm();
             }

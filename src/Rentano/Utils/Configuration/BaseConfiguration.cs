@@ -99,7 +99,7 @@ namespace Rentano.Utils.Configuration
             _dictionary.Clear();
 
             //Odczytaj zawartosc pliku config
-            AppSettingsSection settings = (AppSettingsSection) configuration.AppSettings;
+            AppSettingsSection settings = configuration.AppSettings;
 
             foreach (string key in settings.Settings.AllKeys)
             {

@@ -40,7 +40,7 @@ namespace Rentano.Utils.Helpers
         public static string IniReadValue(string path, string Section, string Key)
         {
             StringBuilder temp = new StringBuilder(255);
-            int i = GetPrivateProfileString(Section, Key, "", temp,
+            GetPrivateProfileString(Section, Key, "", temp,
                                             255, path);
 
             return temp.ToString();
@@ -136,7 +136,7 @@ namespace Rentano.Utils.Helpers
                 return new string[] { };
             }
             // Allocate a 32kb buffer to hold the section names from the INI file
-            IntPtr MyGlobalMemory = Marshal.AllocCoTaskMem(32767);
+            IntPtr MyGlobalMemory = Marshal.AllocCoTaskMem((int)MAX_BUFFER);
             // Call the API and save the actual length written
             uint LenWritten = GetPrivateProfileSectionNames(MyGlobalMemory, MAX_BUFFER, _iniPath);
             // The API returns 0 OR N-2 if the buffer is too small - it doesnt indicate a required size
@@ -165,7 +165,7 @@ namespace Rentano.Utils.Helpers
                 return new string[] { };
             }
             // Create a 32k buffer
-            IntPtr MyGlobalMemory = Marshal.AllocCoTaskMem(32767);
+            IntPtr MyGlobalMemory = Marshal.AllocCoTaskMem((int)MAX_BUFFER);
             // Call the function and save the len
             uint LenWritten = GetPrivateProfileSection(sectionName, MyGlobalMemory, MAX_BUFFER, _iniPath);
             // Catch errors - as above
