@@ -101,7 +101,7 @@ namespace Tests
             Assert.Throws<InvalidOperationException>(() => reader.Write(buffer, 0, 1));
             Assert.Throws<ArgumentException>(() =>
                 new Base64Stream(new MemoryStream(Encoding.ASCII.GetBytes("ab$d")), true).Read(buffer, 0, 3));
-            // left to the finalizer, which must not touch the wrapped stream: it may be finalized too
+            // left to the GC, which must not touch the wrapped stream: it may be finalized too
             var inner = new MemoryStream();
             new Action(() => new Base64Stream(inner, false).WriteByte(1))();
             GC.Collect();

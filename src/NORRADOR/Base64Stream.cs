@@ -117,14 +117,6 @@ namespace NORRADOR
             }
         }
 
-        /// <summary>
-        ///   Implicitly called by GC when class is destroyed; the wrapped stream is managed
-        /// and may already be finalized, so it is neither flushed nor closed here
-        /// </summary>
-        ~Base64Stream()
-        {
-        }
-
         void IDisposable.Dispose()
         {
             if (!bDisposed)
