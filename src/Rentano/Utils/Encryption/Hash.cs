@@ -66,9 +66,9 @@ namespace Rentano.Utils.Encryption
         /// <returns>Wygenerowana losowa sól</returns>
         public static string CreateSalt(int size, IEncoder encoder)
         {
-            RNGCryptoServiceProvider rngCrypto = new RNGCryptoServiceProvider();
             byte[] buff = new byte[size];
-            rngCrypto.GetBytes(buff);
+            using (RNGCryptoServiceProvider rngCrypto = new RNGCryptoServiceProvider())
+                rngCrypto.GetBytes(buff);
             return encoder.ToString(buff);
         }
 
